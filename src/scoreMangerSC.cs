@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// No members; it does nothing when attached.
+/// </summary>
+public class scoreMangerSC : MonoBehaviour {
+}
