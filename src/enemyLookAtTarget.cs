@@ -95,12 +95,11 @@ public class enemyLookAtTarget : MonoBehaviour {
 	        // Rate = distance/speed, so 250 units at speed 500 gives 0.5 per second; distance is
 	        // measured against a Vector3 built from finalPos with y and z swapped.
 	        shakeTIME = Vector3.Magnitude(MajorMain_Tank.transform.localPosition-finalPos)/speed;
-	        // Offsets use initialPos.y, the height, as the base for the ground-plane coordinate.
-	        finalPos = new Vector2( initialPos.x + Random.Range(-enemtArea.x,enemtArea.x) , initialPos.y + Random.Range(-enemtArea.y,enemtArea.y));
+	        // The Vector2's y holds the ground-plane z, so its base is initialPos.z.
+	        finalPos = new Vector2( initialPos.x + Random.Range(-enemtArea.x,enemtArea.x) , initialPos.z + Random.Range(-enemtArea.y,enemtArea.y));
 	    }
 
-		// fwd is only set by the fire methods, so until the first shot this ray uses the inspector
-		// value.
+		fwd = cameraPointZero.transform.TransformDirection(Vector3.forward);
 		if(Physics.Raycast(cameraPointZero.transform.position, fwd, out hit, tankMissilRange ) )
 		{
 			rangeFinder = (int)hit.distance;
