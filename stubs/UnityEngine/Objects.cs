@@ -8,7 +8,12 @@ namespace UnityEngine {
 	public enum Space { World, Self }
 
 	public class Object {
-		public string name;
+		string title;
+		/// <summary>A component's name is its game object's.</summary>
+		public string name {
+			get { Component c = this as Component; return c != null ? c.gameObject.name : title; }
+			set { title = value; }
+		}
 		[NonSerialized] internal bool destroyed;
 
 		/// <summary>False for null and for an object that has been destroyed, as in Unity.</summary>

@@ -23,7 +23,7 @@ namespace UnityEngine {
 		internal void Step(float dt) {
 			velocity += force * (dt / mass);
 			force = Vector3.zero;
-			transform.position += velocity * dt;
+			if (velocity.sqrMagnitude > 0) transform.position += velocity * dt;
 		}
 	}
 
