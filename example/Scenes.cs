@@ -1,6 +1,7 @@
 // The engine's part of a level scene: builds what the engine would load for CanyonMySceneLv1..4,
 // out of the game's own classes with the inspector values that the scene sets. The player faces +z
-// from the origin, with the wall Wall1 ahead; the enemies of levels 3 and 4 stand 160 ahead.
+// from the origin, with the wall Wall1 ahead; the enemies of levels 3 and 4 start 160 ahead, 60 ahead
+// of their tanks' roots.
 using System;
 using UnityEngine;
 
@@ -78,7 +79,7 @@ public static class Scenes {
 		int enemies = level == 3 ? 2 : level == 4 ? 3 : 0;
 		GameObject[] hostile = new GameObject[enemies];
 		for (int i = 0; i < enemies; i++) {
-			controlAddSequence enemy = Tank("Enemy" + (i + 1) + " ", new Vector3(0, 0, 100), new Vector3(new[] { -40, 40, 25 }[i], 0, 60), true);
+			controlAddSequence enemy = Tank("Enemy" + (i + 1) + " ", new Vector3(new[] { -40, 40, 25 }[i], 0, 100), new Vector3(0, 0, 60), true);
 			hostile[i] = enemy.transform.parent.gameObject;
 			hostile[i].SetActive(false);
 		}

@@ -91,12 +91,19 @@ namespace UnityEngine {
 	}
 
 	public static class Debug {
-		static string last;
-		/// <summary>Prints the message on a line; a message that repeats the line before it is not printed again.</summary>
+		static int frame;
+		static HashSet<string> before = new HashSet<string>(), now = new HashSet<string>();
+		/// <summary>Prints the message on a line, unless the frame before logged the same text: a message
+		/// logged every frame is printed once, when it begins.</summary>
 		public static void Log(object message) {
 			string text = "" + message;
-			if (text != last) Console.WriteLine(text);
-			last = text;
+			if (Host.frameCount != frame) {
+				before = Host.frameCount == frame + 1 ? now : new HashSet<string>();
+				now = new HashSet<string>();
+				frame = Host.frameCount;
+			}
+			now.Add(text);
+			if (!before.Contains(text)) Console.WriteLine(text);
 		}
 		/// <summary>Draws nothing: there is no renderer.</summary>
 		public static void DrawRay(Vector3 start, Vector3 direction, Color color) { }

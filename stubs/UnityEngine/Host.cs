@@ -186,7 +186,7 @@ namespace UnityEngine {
 				object target = map[part];
 				for (Type t = part.GetType(); t != typeof(object); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!f.IsNotSerialized) f.SetValue(target, Remap(f.GetValue(part), map));
+						if (!f.IsDefined(typeof(NonSerializedAttribute), false)) f.SetValue(target, Remap(f.GetValue(part), map));
 			}
 			return copy;
 		}
