@@ -203,7 +203,7 @@ public static class Scenes {
 		barrelLookSC pitch = barrel.AddComponent<barrelLookSC>();
 		pitch.lookForRange = pitch.lookForRangeEnemy = sight;
 		pitch.controler = control;
-		pitch.myAxel = new Vector2(-5, 15);
+		pitch.myAxel = new Vector2(0, 5);
 		referencePointSC reference = Make(prefix + "ReferencePoint", root.transform, Vector3.zero).AddComponent<referencePointSC>();
 		reference.turret_Tank = turret;
 		reference.majorMain_Tank = reference.mainBody_Tank = body;
