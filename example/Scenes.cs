@@ -23,7 +23,7 @@ public static class Scenes {
 		GameObject popups = Make("MissileHud", ui, Vector3.zero, "missHudTag");
 		popups.AddComponent<HUDText>();
 		popups.AddComponent<UIFollowTarget>();
-		Make("Target", null, new Vector3(0, 2, 60), "targetMainMajor");
+		Make("Target", null, new Vector3(0, 2, 60.5f), "targetMainMajor");
 
 		GameObject hud = Make("HUD", ui, Vector3.zero, "rockFuel");
 		enableComponentSC markers = hud.AddComponent<enableComponentSC>();
@@ -33,7 +33,7 @@ public static class Scenes {
 		markers.hudSquaring = Make("SquareMarker", hud.transform, Vector3.zero).AddComponent<UIFollowTarget>();
 		markers.hudCircle = Make("CircleMarker", hud.transform, Vector3.zero).AddComponent<UIFollowTarget>();
 
-		Wall("Wall1", new Vector3(0, 2, 60));
+		Wall("Wall1", new Vector3(0, 2, 60.5f));
 		Wall("Wall2", new Vector3(-50, 2, 90));
 		Wall("Wall3", new Vector3(50, 2, 90));
 
@@ -58,10 +58,20 @@ public static class Scenes {
 		Prefab(shockWave);
 
 		GameObject levelControl = Make("LevelControl", null, Vector3.zero);
-		levelControlSC control = levelControl.AddComponent<levelControlSC>();
 		UILabel clock = Label("Clock");
-		control.moneyLable = Label("Money");
 		GameObject gameOver = Make("GameOverMenu", ui, Vector3.zero);
+		// The level scripts come first, so that each frame they see the score before levelControlSC
+		// updates the high score.
+		level1SC level1 = Level(levelControl.AddComponent<level1SC>(), 1, clock, gameOver, 120);
+		Level2SC level2 = Level(levelControl.AddComponent<Level2SC>(), 2, clock, gameOver, 120);
+		Level3SC level3 = Level(levelControl.AddComponent<Level3SC>(), 3, clock, gameOver, 180);
+		Level4SC level4 = Level(levelControl.AddComponent<Level4SC>(), 4, clock, gameOver, 180);
+		levelControlSC control = levelControl.AddComponent<levelControlSC>();
+		control.level1 = level1;
+		control.level2 = level2;
+		control.level3 = level3;
+		control.level4 = level4;
+		control.moneyLable = Label("Money");
 		GameObject pause = Make("PauseMenu", ui, Vector3.zero);
 		control.pauseMenuUI = pause;
 		control.displayScore = new[] { Label("Score"), Label("GameOverScore", gameOver.transform) };
@@ -83,12 +93,8 @@ public static class Scenes {
 			hostile[i] = enemy.transform.parent.gameObject;
 			hostile[i].SetActive(false);
 		}
-		control.level1 = Level(levelControl.AddComponent<level1SC>(), 1, clock, gameOver, 120);
-		control.level2 = Level(levelControl.AddComponent<Level2SC>(), 2, clock, gameOver, 120);
-		control.level3 = Level(levelControl.AddComponent<Level3SC>(), 3, clock, gameOver, 180);
-		control.level4 = Level(levelControl.AddComponent<Level4SC>(), 4, clock, gameOver, 180);
-		control.level3.hostile = hostile;
-		control.level4.hostile = hostile;
+		level3.hostile = hostile;
+		level4.hostile = hostile;
 	}
 
 	static T Level<T>(T script, int level, UILabel clock, GameObject gameOver, float missionTime) where T : MonoBehaviour {
@@ -215,7 +221,9 @@ public static class Scenes {
 	/// <summary>A missile prefab: types 1 and 2 are tagged missile2, type 3 (a shell) missile1.</summary>
 	static Rigidbody Missile(int type, bool enemy) {
 		GameObject missile = Make((enemy ? "Enemy" : "") + (type == 3 ? "Shell" : "Missile" + type), null, Vector3.zero, type == 3 ? "missile1" : "missile2");
-		missile.AddComponent<Collider>().isTrigger = true;
+		Collider collider = missile.AddComponent<Collider>();
+		collider.isTrigger = true;
+		collider.radius = 0.15f;
 		Rigidbody body = missile.AddComponent<Rigidbody>();
 		body.mass = 10;
 		trackingTargetSC tracking = missile.AddComponent<trackingTargetSC>();
