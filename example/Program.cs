@@ -39,6 +39,7 @@ public static class Play {
 			held = null;
 			Frame(up);
 		}
+		else if (command == "lift") Console.WriteLine("No finger is down");
 		else if (command == "hold" && word.Length == 3) {
 			held = new Touch { fingerId = 0, phase = TouchPhase.Began, position = new Vector2(Number(word[1]), Number(word[2])) };
 			Frame();

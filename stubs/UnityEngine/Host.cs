@@ -118,16 +118,20 @@ namespace UnityEngine {
 				}
 		}
 
-		/// <summary>Calls the named method, public or private, if the behaviour has it; false if not.</summary>
+		/// <summary>Calls the named method, public or private, if the behaviour has one that takes these
+		/// arguments; false if not.</summary>
 		internal static bool Call(MonoBehaviour b, string name, params object[] args) {
 			Type type = b.GetType();
 			string key = type.FullName + "." + name;
 			MethodInfo m;
-			if (!methods.TryGetValue(key, out m))
-				methods[key] = m = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (!methods.TryGetValue(key + args.Length, out m)) {
+				foreach (MethodInfo candidate in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					if (candidate.Name == name && candidate.GetParameters().Length == args.Length) m = candidate;
+				methods[key + args.Length] = m;
+			}
 			if (m == null) return false;
 			try {
-				m.Invoke(b, m.GetParameters().Length == 0 ? null : args);
+				m.Invoke(b, args);
 			}
 			catch (TargetInvocationException e) {
 				Report(key, e.InnerException);
