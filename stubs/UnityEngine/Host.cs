@@ -195,7 +195,7 @@ namespace UnityEngine {
 			return copy;
 		}
 		static GameObject CopyTree(GameObject source, Dictionary<object, object> map, List<Component> parts) {
-			GameObject copy = new GameObject(source.name, true);
+			GameObject copy = new GameObject(source.name);
 			copy.tag = source.tag;
 			copy.active = source.active;
 			map[source] = copy;

@@ -52,12 +52,11 @@ namespace UnityEngine {
 		[NonSerialized] internal bool inScene;
 
 		/// <summary>A new object in the running scene, holding a Transform.</summary>
-		public GameObject(string name) : this(name, true) { }
-		internal GameObject(string name, bool inScene) {
+		public GameObject(string name) {
 			this.name = name;
 			Attach(new Transform());
-			this.inScene = inScene;
-			if (inScene) Host.scene.Add(this);
+			inScene = true;
+			Host.scene.Add(this);
 		}
 		internal void Attach(Component c) { c.owner = this; components.Add(c); }
 
@@ -83,10 +82,8 @@ namespace UnityEngine {
 		public T GetComponentInChildren<T>() where T : class {
 			if (!activeInHierarchy) return null;
 			T found = GetComponent<T>();
-			foreach (Transform child in transform.children) {
-				if (found != null) break;
-				found = child.gameObject.GetComponentInChildren<T>();
-			}
+			for (int i = 0; found == null && i < transform.children.Count; i++)
+				found = transform.children[i].gameObject.GetComponentInChildren<T>();
 			return found;
 		}
 		/// <summary>Looks in this object and then its parents, skipping inactive objects.</summary>
@@ -118,10 +115,10 @@ namespace UnityEngine {
 		/// <summary>The first active object of the running scene, in creation order, with that tag.</summary>
 		public static GameObject FindGameObjectWithTag(string tag) { return First(g => g.tag == tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			return Host.scene.FindAll(g => g.tag == tag && g.activeInHierarchy && !g.destroyed).ToArray();
+			return Host.scene.FindAll(g => g.tag == tag && g.activeInHierarchy).ToArray();
 		}
 		static GameObject First(Predicate<GameObject> match) {
-			return Host.scene.Find(g => match(g) && g.activeInHierarchy && !g.destroyed);
+			return Host.scene.Find(g => match(g) && g.activeInHierarchy);
 		}
 	}
 

@@ -38,7 +38,7 @@ namespace UnityEngine {
 		static List<Collider> Active() {
 			var found = new List<Collider>();
 			foreach (GameObject g in Host.scene)
-				if (g.activeInHierarchy && !g.destroyed && g.collider != null) found.Add(g.collider);
+				if (g.activeInHierarchy && g.collider != null) found.Add(g.collider);
 			return found;
 		}
 
