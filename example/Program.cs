@@ -1,5 +1,6 @@
 // The start: plays a level scene, as the engine would, with the player's input typed as commands.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
@@ -62,10 +63,10 @@ public static class Play {
 
 	/// <summary>One frame, with the held finger (if any) and the extra touch (if any).</summary>
 	static void Frame(Touch? extra = null) {
-		if (held != null && extra != null) Host.SetTouches(held.Value, extra.Value);
-		else if (held != null) Host.SetTouches(held.Value);
-		else if (extra != null) Host.SetTouches(extra.Value);
-		else Host.SetTouches();
+		var touches = new List<Touch>();
+		if (held != null) touches.Add(held.Value);
+		if (extra != null) touches.Add(extra.Value);
+		Host.SetTouches(touches.ToArray());
 		Host.Frame(FrameLength);
 		if (held != null) held = new Touch { fingerId = 0, phase = TouchPhase.Stationary, position = held.Value.position };
 	}

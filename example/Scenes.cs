@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static class Scenes {
 	static Transform ui;
-	static GameObject decal, fog, explosionLarge, explosionSmall, shockWave, marker;
+	static GameObject decal, fog, shockWave, marker;
 
 	public static void Build(string name) {
 		int level;
@@ -42,8 +42,6 @@ public static class Scenes {
 		marker = Make("MissileMarker", ui, Vector3.zero, "missHudTag");
 		marker.AddComponent<UIFollowTarget>();
 		Prefab(marker);
-		explosionLarge = Explosion("LargeExplosion");
-		explosionSmall = Explosion("SmallExplosion");
 		shockWave = Make("ShockWave", null, Vector3.zero, "ShockWave");
 		Collider waveCollider = shockWave.AddComponent<Collider>();
 		waveCollider.isTrigger = true;
@@ -51,8 +49,8 @@ public static class Scenes {
 		ShockWaveDestroySc wave = shockWave.AddComponent<ShockWaveDestroySc>();
 		wave.destroyTime = 1;
 		wave.bloatSpeed = 0.1f;
-		wave.explosion = explosionLarge;
-		wave.explosionSmall = explosionSmall;
+		wave.explosion = Explosion("LargeExplosion");
+		wave.explosionSmall = Explosion("SmallExplosion");
 		wave.smallExplodionSFX = shockWave.AddComponent<AudioSource>();
 		wave.largeExplodionSFX = shockWave.AddComponent<AudioSource>();
 		Prefab(shockWave);
