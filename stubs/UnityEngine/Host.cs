@@ -48,9 +48,7 @@ namespace UnityEngine {
 
 		/// <summary>Quits the program: OnApplicationQuit goes to every behaviour of the scene.</summary>
 		public static void Quit() {
-			foreach (GameObject g in scene.ToArray())
-				foreach (Component c in g.components.ToArray())
-					if (c is MonoBehaviour) Call((MonoBehaviour)c, "OnApplicationQuit");
+			foreach (GameObject g in scene.ToArray()) Broadcast(g, "OnApplicationQuit");
 		}
 
 		/// <summary>Destroys the running scene and builds the named one, whose objects then wake.</summary>
@@ -116,6 +114,14 @@ namespace UnityEngine {
 					else if (!b.started) continue;
 					Call(b, method);
 				}
+		}
+
+		/// <summary>Calls the named method on each behaviour of the object that has it; false if none has.</summary>
+		internal static bool Broadcast(GameObject g, string name, params object[] args) {
+			bool received = false;
+			foreach (Component c in g.components.ToArray())
+				if (c is MonoBehaviour) received |= Call((MonoBehaviour)c, name, args);
+			return received;
 		}
 
 		/// <summary>Calls the named method, public or private, if the behaviour has one that takes these

@@ -103,10 +103,7 @@ namespace UnityEngine {
 
 		/// <summary>Calls the method, public or private, on each MonoBehaviour of this object.</summary>
 		public void SendMessage(string methodName) {
-			bool received = false;
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour) received |= Host.Call((MonoBehaviour)c, methodName);
-			if (!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
+			if (!Host.Broadcast(this, methodName)) Debug.Log("SendMessage " + methodName + " has no receiver!");
 		}
 
 		/// <summary>The first active object of the running scene with that name.</summary>

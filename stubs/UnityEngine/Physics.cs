@@ -77,13 +77,9 @@ namespace UnityEngine {
 				}
 			touching = now;
 			foreach ((Collider, Collider) pair in begun) {
-				Send(pair.Item1.gameObject, pair.Item2);
-				Send(pair.Item2.gameObject, pair.Item1);
+				Host.Broadcast(pair.Item1.gameObject, "OnTriggerEnter", pair.Item2);
+				Host.Broadcast(pair.Item2.gameObject, "OnTriggerEnter", pair.Item1);
 			}
-		}
-		static void Send(GameObject g, Collider other) {
-			foreach (Component c in g.components.ToArray())
-				if (c is MonoBehaviour) Host.Call((MonoBehaviour)c, "OnTriggerEnter", other);
 		}
 	}
 }
