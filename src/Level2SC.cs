@@ -54,10 +54,9 @@ public class Level2SC : MonoBehaviour {
 
 			controlAddSequence deCon = GameObject.FindGameObjectWithTag("Control").GetComponent<controlAddSequence>();
 			deCon.deactivateAllControl();
-			// Unlocks are written as fixed values, so replaying an earlier level can lower a
-			// higher stored unlock.
-			PlayerPrefs.SetInt("unlocledLevel",3);
-			PlayerPrefs.SetInt("unlocledTank",3);
+			// Unlocks only rise, so replaying an earlier level keeps a higher stored unlock.
+			PlayerPrefs.SetInt("unlocledLevel",Mathf.Max(3,PlayerPrefs.GetInt("unlocledLevel")));
+			PlayerPrefs.SetInt("unlocledTank",Mathf.Max(3,PlayerPrefs.GetInt("unlocledTank")));
 			gameOverMenu.SetActive(true);
 
 			displayTime.text="TIME OUT";

@@ -93,8 +93,8 @@ public class enemyLookAtTarget : MonoBehaviour {
 	    {
 	        enemtMTime = Time.time;
 	        // Rate = distance/speed, so 250 units at speed 500 gives 0.5 per second; distance is
-	        // measured against a Vector3 built from finalPos with y and z swapped.
-	        shakeTIME = Vector3.Magnitude(MajorMain_Tank.transform.localPosition-finalPos)/speed;
+	        // measured to the roam point on the ground plane, as the tank heads for it above.
+	        shakeTIME = Vector3.Magnitude(MajorMain_Tank.transform.localPosition-new Vector3(finalPos.x,MajorMain_Tank.transform.localPosition.y,finalPos.y))/speed;
 	        // The Vector2's y holds the ground-plane z, so its base is initialPos.z.
 	        finalPos = new Vector2( initialPos.x + Random.Range(-enemtArea.x,enemtArea.x) , initialPos.z + Random.Range(-enemtArea.y,enemtArea.y));
 	    }

@@ -11,10 +11,8 @@ public class hudMissileSC : MonoBehaviour {
 
 	private void Start () 
 	{
-		Instantiate(hudMisllie,GameObject.FindWithTag("UIRoot").transform.position , Quaternion.identity);
-		// Finds the marker by tag, so with several markers alive this one may be bound to
-		// another's instance.
-		missHud=GameObject.FindGameObjectWithTag("missHudTag").GetComponent<UIFollowTarget>();
+		GameObject hudInstance = Instantiate(hudMisllie,GameObject.FindWithTag("UIRoot").transform.position , Quaternion.identity) as GameObject;
+		missHud=hudInstance.GetComponent<UIFollowTarget>();
 		missHud.target=gameObject.transform;
 		missHud.gameCamera=GameObject.FindWithTag("MainCamera").camera;
 		missHud.uiCamera=GameObject.FindWithTag("uiCamera").camera;

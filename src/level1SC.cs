@@ -47,8 +47,8 @@ public class level1SC : MonoBehaviour {
 
 			controlAddSequence deCon = GameObject.FindGameObjectWithTag("Control").GetComponent<controlAddSequence>();
 			deCon.deactivateAllControl();
-			PlayerPrefs.SetInt("unlocledLevel",2);
-			PlayerPrefs.SetInt("unlocledTank",2);
+			PlayerPrefs.SetInt("unlocledLevel",Mathf.Max(2,PlayerPrefs.GetInt("unlocledLevel")));
+			PlayerPrefs.SetInt("unlocledTank",Mathf.Max(2,PlayerPrefs.GetInt("unlocledTank")));
 			gameOverMenu.SetActive(true);
 			
 			

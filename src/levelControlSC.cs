@@ -39,6 +39,9 @@ public class levelControlSC : MonoBehaviour {
 		displayScore[1].text = "Score:"+PlayerPrefs.GetInt("curScore");
 		if(PlayerPrefs.GetInt("highScore") < PlayerPrefs.GetInt("curScore")){
 			PlayerPrefs.SetInt("highScore",PlayerPrefs.GetInt("curScore"));
+			// The level scripts compare the score with highScore only at the level end, after this
+			// has raised it, so the leaderboard flag is set here.
+			PlayerPrefs.SetInt("leadertUP",100);
 		}
 		displayHighScore[0].text = "HighScore:"+PlayerPrefs.GetInt("highScore");
 		

@@ -98,9 +98,10 @@ transform.position = MajorMain_Tank.transform.position;
 cameraPointZero.transform.localPosition = new Vector3(0,yDis,xDis);
 		
 		
-		if (Input.touchCount>0){
+		if (Input.touchCount>toIntTouch){
 		
-		// toIntTouch is 1 while the joystick is held, so the swipe is read from the second finger.
+		// toIntTouch is 1 while the joystick is held, so the swipe is read from the second finger,
+		// once there is one.
 		if(Input.GetTouch(toIntTouch).phase ==TouchPhase.Moved){
 		Vector2 screenPosition =  Input.GetTouch(toIntTouch).position;
 			 
@@ -325,6 +326,11 @@ void OnEnable(){
         //Linking Events
   EasyJoystick.On_JoystickTouchStart += On_JoystickTouchStart;
   EasyJoystick.On_JoystickTouchUp += On_JoystickTouchUp;
+}
+
+void OnDisable(){
+  EasyJoystick.On_JoystickTouchStart -= On_JoystickTouchStart;
+  EasyJoystick.On_JoystickTouchUp -= On_JoystickTouchUp;
 }
 
 void On_JoystickTouchStart(MovingJoystick move){

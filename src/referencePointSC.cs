@@ -22,7 +22,7 @@ void LateUpdate(){
 	turret_Tank.transform.rotation = Quaternion.RotateTowards(turret_Tank.transform.rotation, lookAtTarget.transform.rotation, Time.deltaTime*1);
 	turret_Tank.transform.localRotation = Quaternion.Euler(transform.localRotation.eulerAngles.x, turret_Tank.transform.localRotation.eulerAngles.y,mainBody_Tank.transform.localRotation.eulerAngles.z);
 	}
-angleDifference= majorMain_Tank.transform.rotation.eulerAngles.y-  turret_Tank.transform.rotation.eulerAngles.y;
+angleDifference= Mathf.DeltaAngle(turret_Tank.transform.rotation.eulerAngles.y, majorMain_Tank.transform.rotation.eulerAngles.y);
 // Sign times value gives the absolute yaw gap.
 angleDifference= Mathf.Sign(angleDifference)* angleDifference;
 

@@ -109,10 +109,13 @@ void Update () {
 		
 		if(misTypeControle){
 			teaTime += Time.deltaTime;
+			// Only the newest shot drives the shared fuel bar.
+			if(isNewMis == PlayerPrefs.GetInt("newMis")){
 			rockUiSLider.enableFuelBars();
 			// The fuel bar shows the remaining fraction of life: destroyTime 4 and teaTime 1 give
 			// 0.75.
 			rockUiSLider.GetComponentInChildren<UISlider>().value = (missDestroySC.destroyTime-teaTime)/missDestroySC.destroyTime;
+			}
 			
 			}else if(myMissileType!=3){
 			joyStickControle.enabled=false;

@@ -24,7 +24,8 @@ public class CombatTests : GameTest {
 		aim = Find("Sight").transform.forward;
 		Run("swipe 200 0");
 		Assert.InRange(Turned(aim, "Sight"), 0, 1);
-		Run("hold 1000 100", "swipe 200 0", "lift");
+		Run("hold 1000 100", "wait 0.1", "swipe 200 0", "lift");
+		Assert.DoesNotContain("Exception", output.ToString());
 		Assert.InRange(Turned(aim, "Sight"), 9, 13);
 		Run("swipe 200 0", "wait 0.02");
 		Assert.InRange(Turned(aim, "Sight"), 19, 25);
@@ -110,10 +111,12 @@ public class CombatTests : GameTest {
 		Assert.InRange(Get<UISlider>("FuelBar").value, 0.9f, 0.99f);
 		Assert.Same(first.cameraOnBoard.camera, Get<UIFollowTarget>("SquareMarker").gameCamera);
 		Assert.Same(Find("LastAim").transform, Get<UIFollowTarget>("SquareMarker").target);
+		float fuel = Get<UISlider>("FuelBar").value;
 		Run("press Sight fireInTheHole");
 		foreach (GameObject prop in GameObject.FindGameObjectsWithTag("Props")) Object.Destroy(prop);
 		Run("wait 0.02");
 		Assert.False(first.cameraOnBoard.activeSelf || first.joyStickControle.enabled);
+		Assert.Equal(fuel, Get<UISlider>("FuelBar").value);
 		Object.Destroy(first.gameObject);
 		Run("wait 7");
 		Assert.Null(Find("Missile1(Clone)") ?? Find("FuelBar"));
@@ -255,6 +258,15 @@ public class CombatTests : GameTest {
 		Assert.InRange(turret.forward.y, -0.01f, 0.01f);
 		Run("press ReferencePoint saveTurretTrans", "press ReferencePoint slerpTurretTrans", "wait 2");
 		Assert.InRange(Find("Body").transform.rotation.eulerAngles.y, 39, 41);
+		// Body and turret end on either side of yaw 0, 0.7 degrees apart: the alignment stops there.
+		Get<lookAtTarget>("Sight").inacoracyA = Get<lookAtTarget>("Sight").inacoracyB = 0;
+		Find("Sight").transform.rotation = Quaternion.Euler(0, 0.4f, 0);
+		Run("wait 1", "press ReferencePoint saveTurretTrans");
+		Find("Sight").transform.rotation = Quaternion.Euler(0, -0.3f, 0);
+		Run("wait 0.1", "press ReferencePoint slerpTurretTrans", "wait 2");
+		Find("Sight").transform.rotation = Quaternion.Euler(0, -20, 0);
+		Run("wait 1", "press ReferencePoint saveTurretTrans", "wait 1");
+		Assert.InRange(Find("Body").transform.rotation.eulerAngles.y, 0.3f, 0.5f);
 	}
 
 	[Fact]
@@ -262,8 +274,7 @@ public class CombatTests : GameTest {
 		PlayerPrefs.SetInt("missleT2", 1);
 		Start("CanyonMySceneLv1", "wait 0.1");
 		FireGuided();
-		Assert.NotNull(Find("MissileMarker(Clone)"));
-		UIFollowTarget marker = Get<UIFollowTarget>("MissileHud");
+		UIFollowTarget marker = Get<UIFollowTarget>("MissileMarker(Clone)");
 		Assert.Same(Find("Missile2(Clone)").transform, marker.target);
 		Assert.Same(Find("MainCamera").camera, marker.gameCamera);
 		Assert.Same(Find("UICamera").camera, marker.uiCamera);

@@ -27,6 +27,7 @@ public class LevelTests : GameTest {
 	[InlineData("CanyonMySceneLv2", "Toast: Hit targets with Guided Missiles! Use wisely", 2)]
 	public void TimedLevelEndsAtTimeOutWithItsUnlocks(string scene, string toast, int level) {
 		PlayerPrefs.SetInt("highScore", 5);
+		PlayerPrefs.SetInt("unlocledTank", 4);
 		Start(scene);
 		Get<level1SC>("LevelControl").missionTime = Get<Level2SC>("LevelControl").missionTime = 2;
 		Run("wait 1");
@@ -40,9 +41,10 @@ public class LevelTests : GameTest {
 		Assert.NotNull(Find("GameOverMenu"));
 		Assert.False(Get<EasyJoystick>("JoystickRight").enable);
 		Assert.Equal(8, PlayerPrefs.GetInt("highScore"));
+		Assert.Equal(100, PlayerPrefs.GetInt("leadertUP"));
 		Assert.Equal(level, PlayerPrefs.GetInt("achievmentUP"));
 		Assert.Equal(level + 1, PlayerPrefs.GetInt("unlocledLevel"));
-		Assert.Equal(level + 1, PlayerPrefs.GetInt("unlocledTank"));
+		Assert.Equal(4, PlayerPrefs.GetInt("unlocledTank"));
 	}
 
 	[Fact]

@@ -97,9 +97,15 @@ namespace UnityEngine {
 			}
 		}
 		internal static void Sleep(GameObject g) {
-			foreach (Component c in g.components)
-				if (c is MonoBehaviour) ((MonoBehaviour)c).live = false;
+			foreach (Component c in g.components.ToArray())
+				if (c is MonoBehaviour) Disable((MonoBehaviour)c);
 			foreach (Transform child in g.transform.children) Sleep(child.gameObject);
+		}
+		/// <summary>Calls OnDisable on a behaviour that OnEnable last went to.</summary>
+		internal static void Disable(MonoBehaviour b) {
+			if (!b.live) return;
+			b.live = false;
+			Call(b, "OnDisable");
 		}
 
 		static void Each(string method) {
@@ -176,9 +182,11 @@ namespace UnityEngine {
 		}
 		static void Remove(Object obj) {
 			if (obj.destroyed || obj is Transform) return;
-			obj.destroyed = true;
 			GameObject g = obj as GameObject;
 			Component c = obj as Component;
+			if (g != null) Sleep(g);
+			else if (c is MonoBehaviour) Disable((MonoBehaviour)c);
+			obj.destroyed = true;
 			if (g != null) {
 				foreach (Component part in g.components) part.destroyed = true;
 				foreach (Transform child in g.transform.children.ToArray()) Remove(child.gameObject);

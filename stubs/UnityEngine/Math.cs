@@ -130,6 +130,12 @@ namespace UnityEngine {
 		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp(t, 0, 1); }
+		public static int Max(int a, int b) { return a > b ? a : b; }
+		/// <summary>The shortest turn from current to target, in degrees from -180 to 180.</summary>
+		public static float DeltaAngle(float current, float target) {
+			float delta = ((target - current) % 360 + 360) % 360;
+			return delta > 180 ? delta - 360 : delta;
+		}
 		public static float Sign(float f) { return f >= 0 ? 1 : -1; }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 	}

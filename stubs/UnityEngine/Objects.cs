@@ -65,7 +65,7 @@ namespace UnityEngine {
 		public bool activeInHierarchy {
 			get { Transform p = transform.parent; return active && (p == null || p.gameObject.activeInHierarchy); }
 		}
-		/// <summary>Activating calls Awake (once) and OnEnable on the behaviours that become active.</summary>
+		/// <summary>Activating calls Awake (once) and OnEnable on the behaviours that become active, deactivating OnDisable.</summary>
 		public void SetActive(bool value) {
 			if (active == value) return;
 			if (!value) Host.Sleep(this);
@@ -135,7 +135,7 @@ namespace UnityEngine {
 
 	public class Behaviour : Component {
 		bool on = true;
-		/// <summary>Enabling a behaviour of an active object calls its OnEnable.</summary>
+		/// <summary>Enabling a behaviour of an active object calls its OnEnable, disabling its OnDisable.</summary>
 		public bool enabled {
 			get { return on; }
 			set {
@@ -143,7 +143,7 @@ namespace UnityEngine {
 				on = value;
 				MonoBehaviour b = this as MonoBehaviour;
 				if (b == null) return;
-				if (!value) b.live = false;
+				if (!value) Host.Disable(b);
 				else if (b.awoken && owner.inScene && owner.activeInHierarchy) Host.Awaken(b);
 			}
 		}
