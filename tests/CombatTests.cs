@@ -251,6 +251,7 @@ public class CombatTests : GameTest {
 	[Fact]
 	public void TurretFollowsTheSightsYawAndTheBodyAlignsWhenAsked() {
 		Start("CanyonMySceneLv1", "wait 0.1");
+		Get<lookAtTarget>("Sight").inacoracyA = Get<lookAtTarget>("Sight").inacoracyB = 0;
 		Find("Sight").transform.rotation = Quaternion.Euler(10, 40, 0);
 		Run("wait 1");
 		Transform turret = Find("Turret").transform;
@@ -259,7 +260,6 @@ public class CombatTests : GameTest {
 		Run("press ReferencePoint saveTurretTrans", "press ReferencePoint slerpTurretTrans", "wait 2");
 		Assert.InRange(Find("Body").transform.rotation.eulerAngles.y, 39, 41);
 		// Body and turret end on either side of yaw 0, 0.7 degrees apart: the alignment stops there.
-		Get<lookAtTarget>("Sight").inacoracyA = Get<lookAtTarget>("Sight").inacoracyB = 0;
 		Find("Sight").transform.rotation = Quaternion.Euler(0, 0.4f, 0);
 		Run("wait 1", "press ReferencePoint saveTurretTrans");
 		Find("Sight").transform.rotation = Quaternion.Euler(0, -0.3f, 0);
