@@ -76,7 +76,7 @@ namespace UnityEngine {
 				return new Vector3(Wrap(pitch * Mathf.Rad2Deg), Wrap(yaw * Mathf.Rad2Deg), Wrap(roll * Mathf.Rad2Deg));
 			}
 		}
-		static float Wrap(float degrees) { degrees %= 360; return degrees < 0 ? degrees + 360 : degrees; }
+		internal static float Wrap(float degrees) { degrees %= 360; return degrees < 0 ? degrees + 360 : degrees; }
 
 		public static Quaternion LookRotation(Vector3 forward) {
 			if (forward.sqrMagnitude < 1e-10f) return identity;
@@ -133,7 +133,7 @@ namespace UnityEngine {
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		/// <summary>The shortest turn from current to target, in degrees from -180 to 180.</summary>
 		public static float DeltaAngle(float current, float target) {
-			float delta = ((target - current) % 360 + 360) % 360;
+			float delta = Quaternion.Wrap(target - current);
 			return delta > 180 ? delta - 360 : delta;
 		}
 		public static float Sign(float f) { return f >= 0 ? 1 : -1; }
