@@ -25,7 +25,7 @@ public class Level2SC : MonoBehaviour {
 		{
 			// When counting down the clock starts at missionTime and ends the level at zero;
 			// otherwise it counts up from zero and never ends the mission here.
-			curTime = (float)missionTime;
+			curTime = missionTime;
 		}
 
 	}

@@ -29,7 +29,7 @@ public class Level3SC : MonoBehaviour {
 		PlayerPrefs.SetString("GameStatus","notOver");
 		if (clocked)
 		{
-			curTime = (float)missionTime;
+			curTime = missionTime;
 		}
 		// Waves are enabled from the last array entry down to index 0.
 		hostileSeqNo = hostile.Length -1;

@@ -31,7 +31,7 @@ public class Level4SC : MonoBehaviour {
 		PlayerPrefs.SetString("GameStatus","notOver");
 		if (clocked)
 		{
-			curTime = (float)missionTime;
+			curTime = missionTime;
 		}
 		hostileSeqNo = hostile.Length-1;
 		// The first hostile appears at once; each later one follows 15 seconds after the one

@@ -19,7 +19,7 @@ public class level1SC : MonoBehaviour {
 		curTime = 0;
 		if (clocked)
 		{
-			curTime = (float)missionTime;
+			curTime = missionTime;
 		}
 		AndroidToast.ShowToastNotification("Hit target walls with missiles",2);
 		

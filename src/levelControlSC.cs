@@ -27,7 +27,7 @@ public class levelControlSC : MonoBehaviour {
 	public void addMoney(int temp){
 			
 		// Money grows by 1.5 times the score gained, truncated, e.g. a 7 point gain adds 10.
-		PlayerPrefs.SetInt("curmoney",(int) PlayerPrefs.GetInt("curmoney")+(int)(temp*1.5f));
+		PlayerPrefs.SetInt("curmoney",PlayerPrefs.GetInt("curmoney")+(int)(temp*1.5f));
 		
 		// Looked up on each call because the HUD object is found by tag, not assigned.
 		propMoney = GameObject.FindGameObjectWithTag("missHudTag").GetComponent<HUDText>();
@@ -52,7 +52,7 @@ public class levelControlSC : MonoBehaviour {
 		// not money.
 		curMoney = PlayerPrefs.GetInt("curScore");
 		if( curMoney > lastMoney){
-			addMoney((int)curMoney-(int)lastMoney);
+			addMoney(curMoney-lastMoney);
 			addScore();
 			// Score only rises within a level, so a drop never triggers money.
 			lastMoney = PlayerPrefs.GetInt("curScore");
@@ -87,7 +87,7 @@ public class levelControlSC : MonoBehaviour {
 	public void restart(){
 		Time.timeScale = 1;
 		// Reloads the current scene by name, resetting all level state.
-		Application.LoadLevel(""+Application.loadedLevelName);
+		Application.LoadLevel(Application.loadedLevelName);
 	}
 	
 	public void pauseMenu(){

@@ -88,7 +88,7 @@ Debug.DrawRay(cameraPointZero.transform.position, fwd *tankMissilRange, Color.gr
      // Distance is truncated. For example, 240.7 becomes 240, which gives a slider value of 0.24
      // with a range of 1000.
      rangeFinder =(int) hit.distance;
-	rangeSlider.value = Mathf.Clamp((float)rangeFinder/(float)tankMissilRange,0.0f, 1.0f);
+	rangeSlider.value = Mathf.Clamp((float)rangeFinder/tankMissilRange,0.0f, 1.0f);
 	rangeInfo.text="Range:"+rangeFinder;
 	} else {
   rangeInfo.text="Range:off";
