@@ -139,14 +139,14 @@ public class enemyLookAtTarget : MonoBehaviour {
 	{	
 		fire1=false;
 		fwd = cameraPointZero.transform.TransformDirection(Vector3.forward);
-		shootPoint=new Vector3(cameraPointZero.transform.position.x,cameraPointZero.transform.position.y,cameraPointZero.transform.position.z);
+		shootPoint = cameraPointZero.transform.position;
 		Debug.DrawRay(shootPoint, fwd*tankMissilRange , Color.red);
 			
 		if(Physics.Raycast(shootPoint, fwd, out hit, tankMissilRange ) )
 		{
 			// The bullet-hole decal faces out of the surface that was hit; no missile launches
 			// when the ray hits nothing.
-			GameObject dirtyHole= Instantiate(aimTex,hit.point,Quaternion.FromToRotation(Vector3.back,hit.normal) ) as GameObject;
+			Instantiate(aimTex,hit.point,Quaternion.FromToRotation(Vector3.back,hit.normal) );
 			lastAim.transform.position=hit.point;
 			if(countType1>0)
 			{
@@ -168,7 +168,7 @@ public class enemyLookAtTarget : MonoBehaviour {
 	public void fireMissle2()
 	{
 		fwd = cameraPointZero.transform.TransformDirection(Vector3.forward);
-		shootPoint=new Vector3(cameraPointZero.transform.position.x,cameraPointZero.transform.position.y,cameraPointZero.transform.position.z);
+		shootPoint = cameraPointZero.transform.position;
 		Debug.DrawRay(shootPoint, fwd*tankMissilRange , Color.red);
 		if(Physics.Raycast(shootPoint, fwd, out hit, tankMissilRange ) )
 		{
@@ -198,7 +198,7 @@ public class enemyLookAtTarget : MonoBehaviour {
 	{	
 		fire3=false;
 		fwd = cameraPointZero.transform.TransformDirection(Vector3.forward);
-		shootPoint=new Vector3(cameraPointZero.transform.position.x,cameraPointZero.transform.position.y,cameraPointZero.transform.position.z);
+		shootPoint = cameraPointZero.transform.position;
 		Debug.DrawRay(shootPoint, fwd*tankMissilRange , Color.red);
 			
 		if(Physics.Raycast(shootPoint, fwd, out hit, tankMissilRange ) )
@@ -226,7 +226,7 @@ public class enemyLookAtTarget : MonoBehaviour {
 		{
 			lastTime=Time.time;
 			fwd = cameraPointZero.transform.TransformDirection(Vector3.forward);
-			shootPoint=new Vector3(cameraPointZero.transform.position.x,cameraPointZero.transform.position.y,cameraPointZero.transform.position.z);
+			shootPoint = cameraPointZero.transform.position;
 			Debug.DrawRay(shootPoint, fwd*tankMissilRange , Color.red);
 				
 			if(Physics.Raycast(shootPoint, fwd, out hit, tankMissilRange ) )

@@ -28,8 +28,7 @@ public class healthManagerSC : MonoBehaviour {
 		if (col.gameObject.tag=="ShockWave" && hitOnce==false)
 		{
 			// Random.Range with ints excludes the upper bound, so this is 15 to 19 damage.
-			int forceExplode = - Random.Range(15,20);
-			addMoreHealth(forceExplode);
+			addMoreHealth(- Random.Range(15,20));
 			hitOnce = true;
 			
 			if(playAsEnemy){
@@ -43,8 +42,7 @@ public class healthManagerSC : MonoBehaviour {
 		}
 		if (col.gameObject.tag=="missile2" && hitOnce==false)
 		{
-			int forceExplode = - Random.Range(25,30);
-			addMoreHealth(forceExplode);
+			addMoreHealth(- Random.Range(25,30));
 			hitOnce = true;
 			if(playAsEnemy){
 				addScoreEnemys(Random.Range(rangeScore[0],rangeScore[1]));
@@ -54,8 +52,7 @@ public class healthManagerSC : MonoBehaviour {
 		if (col.gameObject.tag=="missile1" && hitOnce==false)
 		{
 			// Light missile: 2 to 4 damage.
-			int forceExplode = - Random.Range(2,5);
-			addMoreHealth(forceExplode);
+			addMoreHealth(- Random.Range(2,5));
 			
 			hitOnce = true;
 			if(playAsEnemy){

@@ -112,7 +112,7 @@ cameraPointZero.transform.localPosition = new Vector3(0,yDis,xDis);
 			 
 		// Turn rate falls with range: the factor is 1.1 at range 0 and 0.1 at full range, so
 		// distant targets get finer aim.
-		transform.Rotate(0.0f, xAndy.x* rotateSense *(1.1f-rangeSlider.value) * Time.deltaTime , 0.0f,0);
+		transform.Rotate(0.0f, xAndy.x* rotateSense *(1.1f-rangeSlider.value) * Time.deltaTime , 0.0f,Space.World);
 		transform.Rotate(-xAndy.y* rotateSense *(1.1f-rangeSlider.value) * Time.deltaTime, 0.0f, 0.0f);
 		}
 	}
@@ -121,7 +121,7 @@ cameraPointZero.transform.localPosition = new Vector3(0,yDis,xDis);
 	
 // Aim sway. Mathf.Lerp clamps t to 0..1, so any shakeTIME of 1 or more applies the full random
 // offset every frame.
-transform.Rotate (0.0f, Mathf.Lerp (0,   inacoracyAA*rotateSense*Time.deltaTime,   shakeTIME), 0.0f,0);
+transform.Rotate (0.0f, Mathf.Lerp (0,   inacoracyAA*rotateSense*Time.deltaTime,   shakeTIME), 0.0f,Space.World);
 transform.Rotate (-Mathf.Lerp (0,  inacoracyBB*rotateSense*Time.deltaTime,  shakeTIME), 0.0f, 0.0f) ;
 	// The sway is re-rolled about every shakeTIME/2 seconds with ±0.05 s jitter; 3.0 gives roughly
 	// 1.5 s. Each offset lies within ±inacoracyA or ±inacoracyB.
@@ -200,7 +200,7 @@ public void fireInTheHole(){
 // Nothing fires unless the camera-point ray hits within tankMissilRange. The hit point becomes
 // lastAim, the target for types 2 and 3.
 fwd = cameraPointZero.transform.TransformDirection(Vector3.forward);
-shootPoint = new Vector3(cameraPointZero.transform.position.x   ,cameraPointZero.transform.position.y , cameraPointZero.transform.position.z);
+shootPoint = cameraPointZero.transform.position;
 		Debug.DrawRay(shootPoint, fwd *tankMissilRange, Color.red);    
 	if (Physics.Raycast (shootPoint, fwd, out hit, tankMissilRange)) {
 	Instantiate(aimTex, hit.point, Quaternion.FromToRotation(Vector3.back, hit.normal));
@@ -292,7 +292,7 @@ public void cannonShooter()
 if(Time.time- lastTime >= firePerMin){
 	lastTime = Time.time;
 	fwd = cameraPointZero.transform.TransformDirection(Vector3.forward);
-	shootPoint = new Vector3(cameraPointZero.transform.position.x   ,cameraPointZero.transform.position.y , cameraPointZero.transform.position.z);
+	shootPoint = cameraPointZero.transform.position;
 		Debug.DrawRay(shootPoint, fwd *tankMissilRange, Color.red);    
 	if (Physics.Raycast (shootPoint, fwd, out hit, tankMissilRange)) {
 		
