@@ -74,27 +74,27 @@ public class Level2SC : MonoBehaviour {
 	/// Seconds part of the clock, e.g. 125.7 gives 5; values of 60 or less are only truncated, so
 	/// 60.0 shows as 0:60.
 	/// </summary>
-	public int secCon(float temp){
-		if (temp>60)
+	public int secCon(float seconds){
+		if (seconds>60)
 		{
-			while(temp>=60){
-				temp-=60;
+			while(seconds>=60){
+				seconds-=60;
 			}
 		}
-		return (int)temp;
+		return (int)seconds;
 	}
 	/// <summary>
 	/// Whole minutes, e.g. 125.7 gives 2; negative times give 0.
 	/// </summary>
-	public int minCon(float temp){
-		int returnInt = 0;
-		if (temp>60)
+	public int minCon(float seconds){
+		int minutes = 0;
+		if (seconds>60)
 		{
-			while(temp>=60){
-				temp-=60;
-				returnInt++;
+			while(seconds>=60){
+				seconds-=60;
+				minutes++;
 			}
 		}
-		return returnInt;
+		return minutes;
 	}
 }

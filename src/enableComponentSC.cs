@@ -28,10 +28,10 @@ public class enableComponentSC : MonoBehaviour {
 		hudSquaring.gameCamera=GameObject.FindGameObjectWithTag("MainCamera").camera;
         
 		// Starts a self-restarting 10-second check that runs for as long as this object lives.
-		StartCoroutine(explosionNow ());
+		StartCoroutine(checkPropsLeft ());
 	}
 	
-	private IEnumerator explosionNow()
+	private IEnumerator checkPropsLeft()
 	{
 		
 		// The round end is noticed up to 10 s after the last Props object goes away.
@@ -44,7 +44,7 @@ public class enableComponentSC : MonoBehaviour {
 			hudCircle.enabled=false;
 		}
 		// Restarts itself, so each cycle adds one new coroutine rather than looping inside one.
-		StartCoroutine(explosionNow ());
+		StartCoroutine(checkPropsLeft ());
 		
 	}
 	private void Update () 

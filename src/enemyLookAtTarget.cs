@@ -28,7 +28,7 @@ public class enemyLookAtTarget : MonoBehaviour {
 	public int countType3; 
 	private float lastshot;
 	public Transform target;
-	private int toIntTouch;
+	private int swipeTouch;
 	private Vector3 shootPoint;
 	public RaycastHit hit;
 	public int rangeFinder;
@@ -45,7 +45,7 @@ public class enemyLookAtTarget : MonoBehaviour {
 	public float enemyShootTime;
 	public Vector2 enemtArea=new Vector2(200f,200f);
 	public float shakeTIME=3f;
-	private float enemtMTime=3f;
+	private float lastRoamTime=3f;
 	public float speed=500;
 	private Vector3 initialPos;
 	private Vector3 finalPos;
@@ -64,11 +64,11 @@ public class enemyLookAtTarget : MonoBehaviour {
 		// Takes the Major_Body of the last non-enemy Control object; with none, targetPlayer stays
 		// unset and the LookAt calls in Update will fail.
 		tempPlayerS = GameObject.FindGameObjectsWithTag("Control");
-		foreach(GameObject players1 in tempPlayerS)
+		foreach(GameObject tank in tempPlayerS)
 		{
-			if(!players1.GetComponentInChildren<controlAddSequence>().playAsEnemy)
+			if(!tank.GetComponentInChildren<controlAddSequence>().playAsEnemy)
 			{
-				targetPlayer=players1.GetComponentInChildren<controlAddSequence>().Major_Body;			
+				targetPlayer=tank.GetComponentInChildren<controlAddSequence>().Major_Body;			
 			}
 			Debug.Log("FOUND");
 		}
@@ -89,9 +89,9 @@ public class enemyLookAtTarget : MonoBehaviour {
 		new Vector3(finalPos.x,MajorMain_Tank.transform.localPosition.y,finalPos.y) , shakeTIME * Time.deltaTime);
 		
 		// Picks a new roam point every enemyShootTime seconds, jittered by up to ±0.5 s.
-		if(Time.time - enemtMTime > enemyShootTime+Random.Range(-0.5f,0.5f))
+		if(Time.time - lastRoamTime > enemyShootTime+Random.Range(-0.5f,0.5f))
 	    {
-	        enemtMTime = Time.time;
+	        lastRoamTime = Time.time;
 	        // Rate = distance/speed, so 250 units at speed 500 gives 0.5 per second; distance is
 	        // measured to the roam point on the ground plane, as the tank heads for it above.
 	        shakeTIME = Vector3.Magnitude(MajorMain_Tank.transform.localPosition-new Vector3(finalPos.x,MajorMain_Tank.transform.localPosition.y,finalPos.y))/speed;
@@ -150,14 +150,14 @@ public class enemyLookAtTarget : MonoBehaviour {
 			lastAim.transform.position=hit.point;
 			if(countType1>0)
 			{
-				Rigidbody thrust1 = Instantiate(missileType1,barrelPointZero.transform.position,barrelPointZero.transform.rotation) as Rigidbody;
-				thrust1.AddForce(barrelPointZero.transform.forward * missileForce);
-				thrust1.GetComponent<trackingTargetSC>().targetMajor=lastAim;
-				thrust1.GetComponent<trackingTargetSC>().aim=lastAim.transform.position;
-				thrust1.GetComponent<trackingTargetSC>().misTypeEnemy=true;
-				thrust1.GetComponent<trackingTargetSC>().misTypeCamera=false;
-				thrust1.GetComponent<trackingTargetSC>().misTypeControle=false;
-				thrust1.GetComponent<trackingTargetSC>().myMissileType=2;
+				Rigidbody missile = Instantiate(missileType1,barrelPointZero.transform.position,barrelPointZero.transform.rotation) as Rigidbody;
+				missile.AddForce(barrelPointZero.transform.forward * missileForce);
+				missile.GetComponent<trackingTargetSC>().targetMajor=lastAim;
+				missile.GetComponent<trackingTargetSC>().aim=lastAim.transform.position;
+				missile.GetComponent<trackingTargetSC>().misTypeEnemy=true;
+				missile.GetComponent<trackingTargetSC>().misTypeCamera=false;
+				missile.GetComponent<trackingTargetSC>().misTypeControle=false;
+				missile.GetComponent<trackingTargetSC>().myMissileType=2;
 				connonExplosion.Play();
 				countType1-=1;
 				Instantiate (fireFog,barrelPointZero.transform.position,barrelPointZero.transform.rotation);
@@ -176,17 +176,17 @@ public class enemyLookAtTarget : MonoBehaviour {
 			lastAim.transform.position=hit.point;
 			if(countType2>0)
 			{
-				Rigidbody thrust1 = Instantiate(missileType2,barrelPointZero.transform.position,barrelPointZero.transform.rotation) as Rigidbody;
-				thrust1.AddForce(barrelPointZero.transform.forward * missileForce);
-				thrust1.GetComponent<trackingTargetSC>().targetMajor=lastAim;
-				thrust1.GetComponent<trackingTargetSC>().aim=lastAim.transform.position;
-				thrust1.GetComponent<trackingTargetSC>().misTypeEnemy=true;
-				thrust1.GetComponent<trackingTargetSC>().misTypeCamera=false;
-				thrust1.GetComponent<trackingTargetSC>().misTypeControle=false;
-				thrust1.GetComponent<trackingTargetSC>().myMissileType=2;
+				Rigidbody missile = Instantiate(missileType2,barrelPointZero.transform.position,barrelPointZero.transform.rotation) as Rigidbody;
+				missile.AddForce(barrelPointZero.transform.forward * missileForce);
+				missile.GetComponent<trackingTargetSC>().targetMajor=lastAim;
+				missile.GetComponent<trackingTargetSC>().aim=lastAim.transform.position;
+				missile.GetComponent<trackingTargetSC>().misTypeEnemy=true;
+				missile.GetComponent<trackingTargetSC>().misTypeCamera=false;
+				missile.GetComponent<trackingTargetSC>().misTypeControle=false;
+				missile.GetComponent<trackingTargetSC>().myMissileType=2;
 				// Spins the round about its forward axis with torque scaled by mass, so heavier
 				// rounds spin just the same.
-				thrust1.rigidbody.AddRelativeTorque(0,0, -thrust1.rigidbody.mass * 1000);
+				missile.rigidbody.AddRelativeTorque(0,0, -missile.rigidbody.mass * 1000);
 				connonExplosion.Play();
 				countType2-=1;
 				Instantiate (fireFog,barrelPointZero.transform.position,barrelPointZero.transform.rotation);
@@ -207,13 +207,13 @@ public class enemyLookAtTarget : MonoBehaviour {
 			lastAim.transform.position=hit.point;
 			if(countType3>0)
 			{
-				Rigidbody thrust1 = Instantiate(missileType3,barrelPointZero.transform.position,barrelPointZero.transform.rotation) as Rigidbody;
-				thrust1.AddForce(barrelPointZero.transform.forward * missileForce);
-				thrust1.GetComponent<trackingTargetSC>().targetMajor=lastAim;
-				thrust1.GetComponent<trackingTargetSC>().aim=lastAim.transform.position;
-				thrust1.GetComponent<trackingTargetSC>().misTypeEnemy=true;
-				thrust1.GetComponent<trackingTargetSC>().myMissileType=3;
-				thrust1.rigidbody.AddRelativeTorque(0,0, -thrust1.rigidbody.mass * 1000);
+				Rigidbody missile = Instantiate(missileType3,barrelPointZero.transform.position,barrelPointZero.transform.rotation) as Rigidbody;
+				missile.AddForce(barrelPointZero.transform.forward * missileForce);
+				missile.GetComponent<trackingTargetSC>().targetMajor=lastAim;
+				missile.GetComponent<trackingTargetSC>().aim=lastAim.transform.position;
+				missile.GetComponent<trackingTargetSC>().misTypeEnemy=true;
+				missile.GetComponent<trackingTargetSC>().myMissileType=3;
+				missile.rigidbody.AddRelativeTorque(0,0, -missile.rigidbody.mass * 1000);
 				bulletExplosion.Play();
 				countType3-=1;
 			}
@@ -236,13 +236,13 @@ public class enemyLookAtTarget : MonoBehaviour {
 				// Shares countType3 with fireMissle3, so both draw from one stock.
 				if(countType3>0)
 				{
-					Rigidbody thrust1 = Instantiate(missileType3,barrelPointZero.transform.position,barrelPointZero.transform.rotation) as Rigidbody;
-					thrust1.AddForce(barrelPointZero.transform.forward * missileForce);
-					thrust1.GetComponent<trackingTargetSC>().targetMajor=lastAim;
-					thrust1.GetComponent<trackingTargetSC>().aim=lastAim.transform.position;
-					thrust1.GetComponent<trackingTargetSC>().misTypeEnemy=true;
-					thrust1.GetComponent<trackingTargetSC>().myMissileType=3;
-					thrust1.rigidbody.AddRelativeTorque(0,0, -thrust1.rigidbody.mass * 1000);
+					Rigidbody missile = Instantiate(missileType3,barrelPointZero.transform.position,barrelPointZero.transform.rotation) as Rigidbody;
+					missile.AddForce(barrelPointZero.transform.forward * missileForce);
+					missile.GetComponent<trackingTargetSC>().targetMajor=lastAim;
+					missile.GetComponent<trackingTargetSC>().aim=lastAim.transform.position;
+					missile.GetComponent<trackingTargetSC>().misTypeEnemy=true;
+					missile.GetComponent<trackingTargetSC>().myMissileType=3;
+					missile.rigidbody.AddRelativeTorque(0,0, -missile.rigidbody.mass * 1000);
 					bulletExplosion.Play();
 					countType3-=1;
 				}

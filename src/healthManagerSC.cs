@@ -38,7 +38,7 @@ public class healthManagerSC : MonoBehaviour {
 			}
 			
 			
-			StartCoroutine(destroyhitOnce());
+			StartCoroutine(resetHitOnce());
 		}
 		if (col.gameObject.tag=="missile2" && hitOnce==false)
 		{
@@ -47,7 +47,7 @@ public class healthManagerSC : MonoBehaviour {
 			if(playAsEnemy){
 				addScoreEnemys(Random.Range(rangeScore[0],rangeScore[1]));
 			}
-			StartCoroutine(destroyhitOnce());
+			StartCoroutine(resetHitOnce());
 		}
 		if (col.gameObject.tag=="missile1" && hitOnce==false)
 		{
@@ -58,12 +58,12 @@ public class healthManagerSC : MonoBehaviour {
 			if(playAsEnemy){
 				addScoreEnemys(Random.Range(0,rangeScore[0]/3));
 			}
-			StartCoroutine(destroyhitOnce());
+			StartCoroutine(resetHitOnce());
 		}
 	}
-	public void addScoreEnemys(int tempScore){
+	public void addScoreEnemys(int score){
 		propScore = GameObject.FindGameObjectWithTag("missHudTag").GetComponent<HUDText>();
-		nowScore = tempScore;
+		nowScore = score;
 		propScore.Add(nowScore, Color.green, 1f);
 		nowScore =PlayerPrefs.GetInt("curScore") + nowScore;
 		PlayerPrefs.SetInt("curScore",nowScore);
@@ -126,7 +126,7 @@ public class healthManagerSC : MonoBehaviour {
 		}
 		
 	}
-	IEnumerator destroyhitOnce(){
+	IEnumerator resetHitOnce(){
 		yield return new WaitForSeconds(.5f);
 		hitOnce = false;
 	}
@@ -151,8 +151,8 @@ public class healthManagerSC : MonoBehaviour {
 			if(curHealth<= 0){
 				// Copies an existing ShockWave-tagged object, which must exist in the scene, as a
 				// large explosion; runs every frame until the tank is inactive.
-				GameObject dcomeInstance = Instantiate(GameObject.FindWithTag("ShockWave"),transform.position, Quaternion.identity)as GameObject;
-				dcomeInstance.GetComponent<ShockWaveDestroySc>().smallExplodion = false;
+				GameObject shockWave = Instantiate(GameObject.FindWithTag("ShockWave"),transform.position, Quaternion.identity)as GameObject;
+				shockWave.GetComponent<ShockWaveDestroySc>().smallExplodion = false;
 				myTank.SetActive(false);
 				
 			}

@@ -63,24 +63,24 @@ public class level1SC : MonoBehaviour {
 		}
 	}
 	
-	public int secCon(float temp){
-		if (temp>60)
+	public int secCon(float seconds){
+		if (seconds>60)
 		{
-			while(temp>=60){
-				temp-=60;
+			while(seconds>=60){
+				seconds-=60;
 			}
 		}
-		return (int)temp;
+		return (int)seconds;
 	}
-	public int minCon(float temp){
-		int returnInt = 0;
-		if (temp>60)
+	public int minCon(float seconds){
+		int minutes = 0;
+		if (seconds>60)
 		{
-			while(temp>=60){
-				temp-=60;
-				returnInt++;
+			while(seconds>=60){
+				seconds-=60;
+				minutes++;
 			}
 		}
-		return returnInt;
+		return minutes;
 	}
 }

@@ -12,8 +12,8 @@ public class levelControlSC : MonoBehaviour {
 	public UILabel moneyLable;
 	public UILabel[] displayScore;
 	public UILabel[] displayHighScore;
-	private int curMoney;
-	private int lastMoney;
+	private int curScore;
+	private int lastScore;
 	public int highScore;
 	private HUDText propMoney;
 	
@@ -24,15 +24,15 @@ public class levelControlSC : MonoBehaviour {
 
 	public GameObject pauseMenuUI;
 	
-	public void addMoney(int temp){
+	public void addMoney(int scoreGain){
 			
 		// Money grows by 1.5 times the score gained, truncated, e.g. a 7 point gain adds 10.
-		PlayerPrefs.SetInt("curmoney",PlayerPrefs.GetInt("curmoney")+(int)(temp*1.5f));
+		PlayerPrefs.SetInt("curmoney",PlayerPrefs.GetInt("curmoney")+(int)(scoreGain*1.5f));
 		
 		// Looked up on each call because the HUD object is found by tag, not assigned.
 		propMoney = GameObject.FindGameObjectWithTag("missHudTag").GetComponent<HUDText>();
 		moneyLable.text = "$" + PlayerPrefs.GetInt("curmoney");
-		StartCoroutine(addHudText((int)(temp*1.5f)));
+		StartCoroutine(addHudText((int)(scoreGain*1.5f)));
 	}
 	public void addScore(){
 		displayScore[0].text = "Score:"+PlayerPrefs.GetInt("curScore");
@@ -48,21 +48,20 @@ public class levelControlSC : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		// Score gained since the last frame is converted to money; curMoney holds the score here,
-		// not money.
-		curMoney = PlayerPrefs.GetInt("curScore");
-		if( curMoney > lastMoney){
-			addMoney(curMoney-lastMoney);
+		// Score gained since the last frame is converted to money.
+		curScore = PlayerPrefs.GetInt("curScore");
+		if( curScore > lastScore){
+			addMoney(curScore-lastScore);
 			addScore();
 			// Score only rises within a level, so a drop never triggers money.
-			lastMoney = PlayerPrefs.GetInt("curScore");
+			lastScore = PlayerPrefs.GetInt("curScore");
 		}
 	}
 	
-	IEnumerator addHudText(int temp){
+	IEnumerator addHudText(int money){
 		// Delay lets the score popup show before the money popup.
 		yield return new WaitForSeconds(1.2f);
-		propMoney.Add("$:"+temp, Color.red, 0.5f);
+		propMoney.Add("$:"+money, Color.red, 0.5f);
 		
 	}
 	
@@ -155,7 +154,7 @@ public class levelControlSC : MonoBehaviour {
 		pauseMenuUI.SetActive(false);
 		// The score resets each time a level scene starts; curmoney is kept across levels.
 		PlayerPrefs.SetInt("curScore",0);
-		lastMoney = 0;
+		lastScore = 0;
 		PlayerPrefs.SetInt("lastScore",0);
 		displayScore[0].text =  "Score:"+PlayerPrefs.GetInt("curScore");
 		displayScore[1].text = "Score:"+PlayerPrefs.GetInt("curScore");
@@ -164,8 +163,8 @@ public class levelControlSC : MonoBehaviour {
 		
 		moneyLable.text = "$" + PlayerPrefs.GetInt("curmoney");
 		
-		lastMoney = PlayerPrefs.GetInt("curScore");
-		curMoney = PlayerPrefs.GetInt("curScore");
+		lastScore = PlayerPrefs.GetInt("curScore");
+		curScore = PlayerPrefs.GetInt("curScore");
 		
 		// A missing lightIntensity key reads as 0, leaving the light dark.
 		GameObject.FindGameObjectWithTag("dirLight").light.intensity = PlayerPrefs.GetFloat("lightIntensity");

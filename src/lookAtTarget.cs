@@ -47,7 +47,7 @@ public float firePerMin;
 public float lastTime;
 
 public Transform target;
-private int toIntTouch;
+private int swipeTouch;
 private Vector3 shootPoint;
 public RaycastHit hit;
 public int rangeFinder;
@@ -98,17 +98,17 @@ transform.position = MajorMain_Tank.transform.position;
 cameraPointZero.transform.localPosition = new Vector3(0,yDis,xDis);
 		
 		
-		if (Input.touchCount>toIntTouch){
+		if (Input.touchCount>swipeTouch){
 		
-		// toIntTouch is 1 while the joystick is held, so the swipe is read from the second finger,
+		// swipeTouch is 1 while the joystick is held, so the swipe is read from the second finger,
 		// once there is one.
-		if(Input.GetTouch(toIntTouch).phase ==TouchPhase.Moved){
-		Vector2 screenPosition =  Input.GetTouch(toIntTouch).position;
+		if(Input.GetTouch(swipeTouch).phase ==TouchPhase.Moved){
+		Vector2 screenPosition =  Input.GetTouch(swipeTouch).position;
 			 
 		if(activeMOVE){
 		if(screenPosition.x < Screen.width && screenPosition.y <Screen.height  ){
 		
-		Vector2 xAndy =  Input.GetTouch(toIntTouch).deltaPosition;
+		Vector2 xAndy =  Input.GetTouch(swipeTouch).deltaPosition;
 			 
 		// Turn rate falls with range: the factor is 1.1 at range 0 and 0.1 at full range, so
 		// distant targets get finer aim.
@@ -335,12 +335,12 @@ void OnDisable(){
 
 void On_JoystickTouchStart(MovingJoystick move){
 activeMOVE = true;
-	toIntTouch =1;
+	swipeTouch =1;
 }
 void On_JoystickTouchUp(MovingJoystick move){
 activeMOVE = true;
 
-	toIntTouch =0;
+	swipeTouch =0;
 }
 
 

@@ -11,13 +11,13 @@ public float smoothSlerp;
 public Rect disGuiText;
 
 private float angleDifference;
-private bool allingeNow;
+private bool aligning;
 
 /// <summary>
 /// Runs in LateUpdate so it reads rotations already set in this frame's Update.
 /// </summary>
 void LateUpdate(){
-	if(allingeNow){
+	if(aligning){
 		majorMain_Tank.transform.localRotation = Quaternion.RotateTowards(majorMain_Tank.transform.localRotation, transform.rotation, Time.deltaTime*smoothSlerp);
 	turret_Tank.transform.rotation = Quaternion.RotateTowards(turret_Tank.transform.rotation, lookAtTarget.transform.rotation, Time.deltaTime*1);
 	turret_Tank.transform.localRotation = Quaternion.Euler(transform.localRotation.eulerAngles.x, turret_Tank.transform.localRotation.eulerAngles.y,mainBody_Tank.transform.localRotation.eulerAngles.z);
@@ -27,12 +27,12 @@ angleDifference= Mathf.DeltaAngle(turret_Tank.transform.rotation.eulerAngles.y, 
 angleDifference= Mathf.Sign(angleDifference)* angleDifference;
 
 // contSlerpTurret repeats the same step, so alignment advances twice per frame.
-if(allingeNow){
+if(aligning){
 	contSlerpTurret();
 	}
 	
 	// Alignment stops once the body is within 1 degree of the turret's yaw.
-	if(angleDifference<1)allingeNow=false;
+	if(angleDifference<1)aligning=false;
 // The turret always turns toward lookAtTarget at twice smoothSlerp degrees per second. Pitch and
 // roll are then copied from the body, so the turret keeps only its own yaw.
 turret_Tank.transform.rotation = Quaternion.RotateTowards(turret_Tank.transform.rotation, lookAtTarget.transform.rotation, Time.deltaTime*smoothSlerp*2);
@@ -50,7 +50,7 @@ turret_Tank.transform.position= majorMain_Tank.transform.position;
 	
 	}
 void slerpTurretTrans(){
-allingeNow=true;
+aligning=true;
 
 	}
 	void contSlerpTurret(){

@@ -94,7 +94,7 @@ void Start(){
 	}
 	
 }
-float teaTime;
+float flightTime;
 
 void Update () {
 	if(misTypeEnemy == false ){
@@ -108,13 +108,13 @@ void Update () {
 		}
 		
 		if(misTypeControle){
-			teaTime += Time.deltaTime;
+			flightTime += Time.deltaTime;
 			// Only the newest shot drives the shared fuel bar.
 			if(isNewMis == PlayerPrefs.GetInt("newMis")){
 			rockUiSLider.enableFuelBars();
-			// The fuel bar shows the remaining fraction of life: destroyTime 4 and teaTime 1 give
+			// The fuel bar shows the remaining fraction of life: destroyTime 4 and flightTime 1 give
 			// 0.75.
-			rockUiSLider.GetComponentInChildren<UISlider>().value = (missDestroySC.destroyTime-teaTime)/missDestroySC.destroyTime;
+			rockUiSLider.GetComponentInChildren<UISlider>().value = (missDestroySC.destroyTime-flightTime)/missDestroySC.destroyTime;
 			}
 			
 			}else if(myMissileType!=3){
