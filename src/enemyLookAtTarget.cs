@@ -76,8 +76,8 @@ public class enemyLookAtTarget : MonoBehaviour {
 	}
 	void Update () 
 	{
-		// finalPos is a Vector2 whose y holds the world-plane z, which is why finalPos.y sits in
-		// the z slot here.
+		// finalPos is set from a Vector2, so its y holds the world-plane z, which is why finalPos.y
+		// sits in the z slot here.
 		Vector3 targetDir = new Vector3(finalPos.x,MajorMain_Tank.transform.localPosition.y,finalPos.y) - MajorMain_Tank.transform.localPosition;
 		float step=rotateSpeed*Time.deltaTime;
 		Vector3 newDir=Vector3.RotateTowards(

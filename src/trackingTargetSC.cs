@@ -139,7 +139,7 @@ void Update () {
 	
 v3Velocity = transform.InverseTransformDirection(rigidbody.velocity);
 // Speed in the missile's local x/z plane; vertical drift is ignored.
-mySpeed = new Vector2(transform.InverseTransformDirection(rigidbody.velocity).x, transform.InverseTransformDirection(rigidbody.velocity).z ).sqrMagnitude;
+mySpeed = new Vector2(v3Velocity.x, v3Velocity.z ).sqrMagnitude;
 
 mySpeed = Mathf.Sqrt(mySpeed);
 	// local velocity
